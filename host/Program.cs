@@ -15,6 +15,8 @@ public static class Host
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
 			Run(line);
+		// Unity writes PlayerPrefs to disk when the application quits.
+		PlayerPrefs.Save();
 	}
 
 	public static void Start()

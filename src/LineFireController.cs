@@ -41,8 +41,8 @@ public class LineFireController : MonoBehaviour
 
 	public void StartCount() {
 		// A StartGame value of 1 resumes a saved round: segments before the saved one are
-		// collapsed to zero, and the saved one gets its stored scale. A value of 2 restores the
-		// full rope and calls PlusHint. Any other value starts fresh without touching scales.
+		// collapsed to zero, and the saved one gets its stored scale. Any other value restores the
+		// full rope and starts fresh; a value of 2 (a level cleared) also calls PlusHint.
 		if (PlayerPrefs.GetInt ("StartGame", 0) == 1) {
 			timeup = PlayerPrefs.GetInt ("timeup", 45);
 			// The segment index selects which coroutine resumes. An index outside 0 to 5 starts no
@@ -98,16 +98,15 @@ public class LineFireController : MonoBehaviour
 			default:
 				break;
 			}
-		} else if (PlayerPrefs.GetInt ("StartGame", 0) == 2) {
+		} else {
 			timeup = 60;
 			for (int i = 0; i < 6; i++) {
 				lineFire [i].localScale = new Vector3 (scaleLineFire [i], 1, 1);
 			}
 			fire.position = firePosition;
-			FindObjectOfType<HintController> ().PlusHint ();
-			StartCoroutine (FixLineFire1());
-		} else {
-			timeup = 60;
+			if (PlayerPrefs.GetInt ("StartGame", 0) == 2) {
+				FindObjectOfType<HintController> ().PlusHint ();
+			}
 			StartCoroutine (FixLineFire1());
 		}
 			

@@ -169,6 +169,7 @@ public class ShowInterestController : MonoBehaviour {
 		WWW www = new WWW(url);
 			yield return www;
 		textu = www.texture;
+		SaveImageInDevice (textu, fileImage, type);
 		
 		InterestialAds.SetActive (true);
 		imageBlack.SetActive(true);
