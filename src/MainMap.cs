@@ -1352,13 +1352,13 @@ public class MainMap : MonoBehaviour
     }
 
     /// <summary>
-    /// This returns true only when no cell of the board is still marked as occupied.
+    /// This returns true only when no cell in the scanned range is still marked as occupied.
     /// </summary>
     public bool checkComplete()
     {
-        for (int i = 1; i <= COL; i++)
+        for (int i = 0; i < COL; i++)
         {
-            for (int j = 1; j <= ROW; j++)
+            for (int j = 0; j < ROW; j++)
             {
                 if (checkExist[i][j])
                 {

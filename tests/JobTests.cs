@@ -270,4 +270,173 @@ public class JobTests : GameTest
 		Run("wait 1.5", "tap Rate", "wait 0.1");
 		Assert.Contains("open url: https://play.google.com/store/apps/details?id=com.example.android.tilematch", Out);
 	}
+
+	static readonly string Placeholder = Path.Combine(AppContext.BaseDirectory, "Resources", "Images", "item0", "1.png");
+
+	/// <summary>An 80 x 100 image at that http address of the local web (WWW_ROOT).</summary>
+	string Web(string hostAndPath)
+	{
+		string root = Path.Combine(data, "web"), file = Path.Combine(root, hostAndPath);
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.Copy(Placeholder, file, true);
+		Environment.SetEnvironmentVariable("WWW_ROOT", root);
+		return file;
+	}
+
+	[Fact]
+	public void MoreAppsListsTheAppsAndOpensTheStoreForThoseNotInstalled()
+	{
+		Web("apps.example/a.png");
+		Web("apps.example/b.png");
+		File.WriteAllText(Path.Combine(data, "moreapps.txt"),
+			"App:Title:AlphaURL:https://store/alphaAdImage:http://apps.example/a.pngDescription:First appAppId:com.alpha" +
+			"App:Title:BetaURL:https://store/betaAdImage:https://apps.example/b.pngDescription:Second appAppId:com.beta\n");
+		File.WriteAllText(Path.Combine(data, "installed.txt"), "com.alpha\n");
+		Start();
+		Run("wait 1.5", "tap MoreApps", "wait 0.2");
+		GameObject[] entries = Engine.Objects().Where(o => o.name == "AppEntry(Clone)").ToArray();
+		Assert.Equal(new[] { "Alpha", "Beta" }, entries.Select(e => e.transform.Find("Name").GetComponent<Text>().text));
+		Assert.Equal("Second app", entries[1].transform.Find("Description").GetComponent<Text>().text);
+		Assert.All(entries, e => Assert.Equal(80, e.transform.Find("Image").GetComponent<Image>().sprite.texture.width));
+		Run("tap AppEntry(Clone)");
+		Assert.DoesNotContain("open url", Out);
+		Engine.Send(entries[1], "OnMouseUp");
+		Engine.Frame();
+		Assert.Contains("open url: https://store/beta", Out);
+		Run("tap Back", "wait 0.1");
+		Assert.Equal("StartGame", Engine.scene);
+
+		File.Delete(Path.Combine(data, "moreapps.txt"));
+		Application.LoadLevel("GameOver");
+		Run("wait 1.6", "tap MoreApps", "wait 0.1");
+		Assert.Equal("MoreApps", Engine.scene);
+		Assert.DoesNotContain(Engine.Objects(), o => o.name == "AppEntry(Clone)");
+		Run("tap Back", "wait 0.1");
+		Assert.Equal("GameOver", Engine.scene);
+	}
+
+	[Fact]
+	public void ThePromotionShowsOnResumeFromTheWebThenFromTheCache()
+	{
+		string image = Web("ralnofen.com/notifications/adv/public/upload/images/promo/a.png");
+		string promotion = Path.Combine(data, "promotion.txt");
+		File.WriteAllText(promotion, "https://store/promoInterestitial:http://ralnofen.com/notifications/adv/public/upload/images/promo/a.pngNotificationID7");
+		Start();
+		Run("wait 1.5", "resume", "wait 0.1");
+		Assert.Equal(80, Find("Promotion").GetComponent<Image>().sprite.texture.width);
+		Assert.True(File.Exists(Path.Combine(data, "promo_a.png")));
+		Assert.False(AdsControllerNew.IsButtonClick);
+		Assert.Contains("banner hidden", Out);
+		Run("tap Close");
+		Assert.Null(Find("Promotion"));
+		Assert.True(AdsControllerNew.IsButtonClick);
+		Assert.Equal(2, Count(Out, "banner shown"));
+
+		File.Delete(image);
+		Run("resume", "wait 0.1");
+		Assert.Equal(80, Find("Promotion").GetComponent<Image>().sprite.texture.width);
+		Run("tap Promotion");
+		Assert.Contains("open url: https://store/promo", Out);
+		File.WriteAllText(promotion, "");
+		Run("resume", "wait 0.1");
+		Assert.Null(Find("Promotion"));
+	}
+
+	[Fact]
+	public void AdsShowInMenusHideInGameAndInterstitialsHoldTheFuse()
+	{
+		Start();
+		Run("wait 1.5", "tap Play", "wait 2");
+		Assert.Equal(1, Count(Out, "banner shown"));
+		Assert.Equal(1, Count(Out, "banner hidden"));
+		LineFireController fuse = UnityEngine.Object.FindObjectOfType<LineFireController>();
+		AdsControllerNew.ShowInterstitialAds();
+		float held = fuse.lineFire[0].localScale.x;
+		Run("wait 4.5");
+		Assert.Equal(held, fuse.lineFire[0].localScale.x);
+		Run("wait 1");
+		Assert.True(fuse.lineFire[0].localScale.x < held);
+		Assert.False(AdsControllerNew.IsRequestInterstitial);
+
+		Run("tap Pause", "wait 0.1");
+		Assert.Equal(2, Count(Out, "banner shown"));
+		Assert.Equal(1, Count(Out, "interstitial shown"));
+		Run("tap Resume", "wait 1.5", "tap Pause", "wait 0.1");
+		Assert.Equal(2, Count(Out, "interstitial shown"));
+		Assert.Equal(1, PlayerPrefs.GetInt("interstitialopenned"));
+		Run("wait 5.1");
+		Assert.Equal(0, PlayerPrefs.GetInt("interstitialopenned"));
+		Application.LoadLevel("GameOver");
+		Run("wait 0.1");
+		Assert.Equal(3, Count(Out, "interstitial shown"));
+	}
+
+	[Theory]
+	[InlineData(1024, 768, 320, 8, 12)]
+	[InlineData(1280, 1024, 200, 10, 14)]
+	public void TheBoardAndLayoutFollowTheScreen(int width, int height, int dpi, int rows, int columns)
+	{
+		Environment.SetEnvironmentVariable("SCREEN_WIDTH", width.ToString());
+		Environment.SetEnvironmentVariable("SCREEN_HEIGHT", height.ToString());
+		Environment.SetEnvironmentVariable("SCREEN_DPI", dpi.ToString());
+		Play();
+		Assert.Equal(new[] { rows, columns }, new[] { Map.ROW, Map.COL });
+		Assert.Equal(rows * columns, Tiles().Count);
+		float aspect = width * 1f / height;
+		Assert.Equal(-6.21f * aspect + aspect / 1.7777778f, Find("Pause").transform.position.x, 3);
+		Assert.Equal(6.21f * aspect / 12.8f * 2, Find("Background").transform.localScale.x, 3);
+		Assert.Equal(aspect / (16f / 9), Find("Explosion").transform.localScale.y, 3);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AParticleEffectGoesOnceItsParticlesAreDone(bool onlyDeactivate)
+	{
+		Start();
+		GameObject effect = new GameObject("Effect"), child = new GameObject("Sparks");
+		child.transform.parent = effect.transform;
+		effect.AddComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = onlyDeactivate;
+		effect.GetComponent<ParticleSystem>().Play();
+		ParticleSystem sparks = child.AddComponent<ParticleSystem>();
+		sparks.duration = 2;
+		sparks.Play();
+		Run("wait 1.6");
+		Assert.True(effect != null && effect.activeSelf);
+		Run("wait 1");
+		Assert.Equal(onlyDeactivate, effect != null);
+		Assert.False(effect != null && effect.activeSelf);
+	}
+
+	[Fact]
+	public void RotateTimelineTurnsTheBoneAsItsKeysSay()
+	{
+		Spine.RotateTimeline timeline = new Spine.RotateTimeline(3);
+		timeline.SetFrame(0, 1, 10);
+		timeline.SetFrame(1, 2, 350);
+		timeline.SetFrame(2, 3, 40);
+		Spine.Bone bone = new Spine.Bone { rotation = 7 };
+		Spine.Skeleton skeleton = new Spine.Skeleton();
+		skeleton.bones.Items = new[] { bone };
+		Func<float, float, float, float> apply = (rotation, time, alpha) =>
+		{
+			bone.rotation = rotation;
+			timeline.Apply(skeleton, 0, time, null, alpha);
+			return bone.rotation;
+		};
+		Assert.Equal(7, apply(7, 0.5f, 1));
+		Assert.Equal(5, apply(0, 1.25f, 1), 3);
+		Assert.Equal(15, apply(0, 2.5f, 1), 3);
+		Assert.Equal(20, apply(0, 5, 0.5f), 3);
+		bone.data.rotation = 100;
+		Assert.Equal(140, apply(0, 5, 1), 3);
+	}
+
+	[Fact]
+	public void Vec2MeasuresTheLargerGapAndPrintsRowAndColumn()
+	{
+		Assert.Equal(3, Vec2.FastDistance(new Vec2(1, 2), new Vec2(4, 3)));
+		Assert.Equal(5, Vec2.FastDistance(new Vec2(0, 0), new Vec2(2, -5)));
+		Assert.Equal("(-1,2)", new Vec2(new Vector2(2.9f, -1.7f)).Print());
+	}
 }
