@@ -204,8 +204,9 @@ public static class Scenes
 	static void MainGame()
 	{
 		Camera();
-		Make("Map").AddComponent<MainMap>();
-		MainMap map = Object.FindObjectOfType<MainMap>();
+		GameObject mapObject = Make("Map");
+		mapObject.AddComponent<DifineVar>();
+		MainMap map = mapObject.AddComponent<MainMap>();
 		map.failAudio = Sound("FailSound");
 		map.trueAudio = Sound("MatchSound");
 		DrawLine drawLine = Make("Lines").AddComponent<DrawLine>();

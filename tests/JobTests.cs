@@ -50,7 +50,9 @@ public class JobTests : GameTest
 		Assert.Equal(2, PlayerPrefs.GetInt("chooseskin"));
 		Assert.Equal(Color.white, skin1.GetComponent<Text>().color);
 		Assert.Equal(Color.yellow, picker.transform.Find("Skin2").GetComponent<Text>().color);
-		Run("tap Play", "wait 2");
+		Run("tap Play", "wait 0.9");
+		Assert.Equal("StartGame", Engine.scene);
+		Run("wait 1");
 		Assert.All(Tiles(), t => Assert.StartsWith("Images/item2/", SpriteOf(t)));
 	}
 
@@ -251,6 +253,7 @@ public class JobTests : GameTest
 		Application.LoadLevel("GameOver");
 		Run("wait 1");
 		Assert.Equal("Best: 1240", Find("Best").GetComponent<Text>().text);
+		Assert.Equal("Images/BAR_SCORE/0", SpriteOf(Find("ScoreBarDigit2")));
 		Run("wait 1.5");
 		Assert.Equal(new[] { "0", "1", "2", "4", "0" }, Enumerable.Range(0, 5).Select(i => SpriteOf(Find("ScoreBarDigit" + i)).Substring(17)));
 		Assert.Equal(new[] { "0", "1", "2", "4", "0" }, Enumerable.Range(0, 5).Select(i => SpriteOf(Find("BestBarDigit" + i)).Substring(17)));
