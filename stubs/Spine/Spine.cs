@@ -29,7 +29,7 @@ namespace Spine
 		{
 			Animation animation = animations.Find(a => a.name == animationName);
 			if (animation == null) throw new ArgumentException("Animation not found: " + animationName);
-			return tracks[trackIndex] = new TrackEntry { animation = animation, loop = loop };
+			return tracks[trackIndex] = new TrackEntry { animation = animation };
 		}
 
 		public TrackEntry GetCurrent(int trackIndex)
@@ -41,7 +41,6 @@ namespace Spine
 	public class TrackEntry
 	{
 		public Animation animation;
-		public bool loop;
 	}
 
 	public class Animation

@@ -95,14 +95,12 @@ namespace UnityEngine
 	/// <summary>A download: file:// reads the file, http(s)://host/path reads WWW_ROOT/host/path.</summary>
 	public sealed class WWW
 	{
-		public readonly string url;
 		public readonly byte[] bytes;
 		public readonly string error;
 		Texture2D decoded;
 
 		public WWW(string url)
 		{
-			this.url = url;
 			try
 			{
 				Uri uri = new Uri(url);
@@ -114,8 +112,6 @@ namespace UnityEngine
 				error = e.Message;
 			}
 		}
-
-		public bool isDone { get { return true; } }
 
 		/// <summary>The image it downloaded, or an 8x8 blank texture when it failed.</summary>
 		public Texture2D texture
