@@ -86,6 +86,15 @@ public abstract class GameTest : IDisposable
 		return tiles.SelectMany(a => tiles.Where(b => a != b && Map.TimDuongDi(a, b)).Select(b => new[] { a, b })).First();
 	}
 
+	/// <summary>Taps two tiles that can go together, and returns them.</summary>
+	protected static GameObject[] MatchAPair()
+	{
+		GameObject[] pair = Pair();
+		Tap(pair[0]);
+		Tap(pair[1]);
+		return pair;
+	}
+
 	/// <summary>A saved game at that level and fuse: the board of 16 x 8 cells holds only these tiles (x, y, type).</summary>
 	protected static void SaveGame(int level, int segment, float scale, params int[][] tiles)
 	{

@@ -65,9 +65,7 @@ public class JobTests : GameTest
 		Assert.Equal("sound_off", SpriteOf(Find("Sound")));
 		int before = Count(Out, "sound:");
 		Run("tap Play", "wait 2");
-		GameObject[] pair = Pair();
-		Tap(pair[0]);
-		Tap(pair[1]);
+		MatchAPair();
 		Run("wait 1");
 		Assert.Equal(before, Count(Out, "sound:"));
 	}
@@ -170,9 +168,7 @@ public class JobTests : GameTest
 	public void RestartRebuildsLevelOneOnceWithAFreshFuse()
 	{
 		Play();
-		GameObject[] pair = Pair();
-		Tap(pair[0]);
-		Tap(pair[1]);
+		MatchAPair();
 		Run("wait 20");
 		LineFireController fuse = UnityEngine.Object.FindObjectOfType<LineFireController>();
 		Assert.True(fuse.lineFire[0].localScale.x < 0.2f);
@@ -196,9 +192,7 @@ public class JobTests : GameTest
 	public void PauseAndResumeKeepTheGameAndMenuLeavesIt()
 	{
 		Play();
-		GameObject[] pair = Pair();
-		Tap(pair[0]);
-		Tap(pair[1]);
+		MatchAPair();
 		Run("wait 1", "tap Hint", "wait 5");
 		int[] board = Tiles().Select(Type).ToArray();
 		float burnt = UnityEngine.Object.FindObjectOfType<LineFireController>().lineFire[0].localScale.x;
