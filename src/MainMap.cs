@@ -130,7 +130,7 @@ public class MainMap : MonoBehaviour
 
         // Speed is scaled by 120 / cell count, so larger boards get a proportionally smaller
         // value. Example: 120 cells gives exactly 0.00108.
-        if (level / 9 == 2)
+        if (level / 9 >= 2)
         {
             FindObjectOfType<LineFireController>().speedTime = 0.0012f * (120f / (ROW * COL));
         }
@@ -1385,7 +1385,6 @@ public class MainMap : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         drawline.createLevel(level);
 
-        // This compares with >= 2, whereas Start compares level / 9 with == 2.
         if (level / 9 >= 2)
         {
             FindObjectOfType<LineFireController>().speedTime = 0.0012f * (120f / (ROW * COL));

@@ -111,9 +111,10 @@ public class RuleTests : GameTest
 	[InlineData(3)]
 	[InlineData(4)]
 	[InlineData(5)]
-	public void TheFuseResumesFromTheSavedSegment(int segment)
+	[InlineData(0, 27)]
+	public void TheFuseResumesFromTheSavedSegment(int segment, int level = 0)
 	{
-		SaveGame(0, segment, 0.3f, Cells("5,4,1 6,4,1"));
+		SaveGame(level, segment, 0.3f, Cells("5,4,1 6,4,1"));
 		Start();
 		Run("wait 1.5");
 		LineFireController fuse = UnityEngine.Object.FindObjectOfType<LineFireController>();
@@ -126,6 +127,7 @@ public class RuleTests : GameTest
 		Vector3 fire = fuse.fire.position, end = fuse.lineFire[segment].position;
 		Assert.Equal(scale, Math.Abs(fire.x - end.x) + Math.Abs(fire.y - end.y), 3);
 		Assert.Equal(segment, PlayerPrefs.GetInt("currentLineFire"));
+		Assert.Equal((level >= 18 ? 0.0012f : 0.00108f) * (120f / (Map.ROW * Map.COL)), fuse.speedTime);
 	}
 
 	[Fact]
