@@ -174,8 +174,9 @@ public static class Scenes
 		gamePlay.daychay = daychay;
 		gamePlay.audioOpen = Sound("OpenSound", 2f);
 
-		Button("Play", 0, 0, -1, true).isSkeleton = true;
-		GameObject.Find("Play").AddComponent<SkeletonUtilityBone>();
+		ButtonController play = Button("Play", 0, 0, -1, true);
+		play.isSkeleton = true;
+		play.gameObject.AddComponent<SkeletonUtilityBone>();
 		Button("Rate", 9, -3, -4);
 		Button("MoreApps", 11, 0, -4);
 		SoundButton(6, -4);
@@ -265,8 +266,9 @@ public static class Scenes
 		score.barHightScore = best.gameObject;
 		skeleton.barScore = score.gameObject;
 		skeleton.barHigtScore = best.gameObject;
-		Make("Best", 0, -1).AddComponent<Text>();
-		GameObject.Find("Best").AddComponent<TextController>();
+		GameObject bestText = Make("Best", 0, -1);
+		bestText.AddComponent<Text>();
+		bestText.AddComponent<TextController>();
 		skeleton.buttonReplay = Button("Replay", 1, -2, -4, true).gameObject;
 		skeleton.buttonMoreApp = Button("MoreApps", 12, 2, -4).gameObject;
 	}
