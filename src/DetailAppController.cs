@@ -6,8 +6,10 @@ public class DetailAppController : MonoBehaviour {
 	string appId=string.Empty;
     public static bool GetInterstitial(string appid)
     {
-        AndroidJavaClass pluginClass = new AndroidJavaClass("com.garvolix.android.picachu2.Plugin");
-        return pluginClass.CallStatic<bool>("CanOpenURLApp", appid);
+        using (AndroidJavaClass pluginClass = new AndroidJavaClass("com.garvolix.android.picachu2.Plugin"))
+        {
+            return pluginClass.CallStatic<bool>("CanOpenURLApp", appid);
+        }
     }
     static bool CanOpenURL(string appID)
     {

@@ -243,12 +243,12 @@ public class LineFireController : MonoBehaviour
 			float firex = lineFire [4].position.x + lineFire [4].GetComponent<SpriteRenderer> ().sprite.bounds.size.x * scalex * this.scalex;
 
 			// Near the end of segment 5 (scale below 0.15), and throughout segment 6, ticks are
-			// counted. Every timeup/4 ticks the warning sound plays and timeup drops by one, so
-			// the warnings come faster. Example: with timeup 60, the first warning comes after 15
-			// ticks and the next after 59/4 = 14.
+			// counted. Every timeup/4 ticks (every tick once that is 0) the warning sound plays
+			// and timeup drops by one, so the warnings come faster. Example: with timeup 60, the
+			// first warning comes after 15 ticks and the next after 59/4 = 14.
 			if (scalex < 0.15f) {
 				minustime++;
-				if (minustime == timeup / 4) {
+				if (minustime >= timeup / 4) {
 					if (!audio.isPlaying) {
 						if (PlayerPrefs.GetInt ("sound", 1) == 1) {
 							audio.Play ();
@@ -292,7 +292,7 @@ public class LineFireController : MonoBehaviour
 			minustime++;
 			print (timeup + " - " + minustime);
 
-			if (minustime == timeup / 4) {
+			if (minustime >= timeup / 4) {
 				if (!audio.isPlaying) {
 					if (PlayerPrefs.GetInt ("sound", 1) == 1) {
 						audio.Play ();

@@ -1356,9 +1356,9 @@ public class MainMap : MonoBehaviour
     /// </summary>
     public bool checkComplete()
     {
-        for (int i = 0; i < COL; i++)
+        for (int i = 0; i <= COL; i++)
         {
-            for (int j = 0; j < ROW; j++)
+            for (int j = 0; j <= ROW; j++)
             {
                 if (checkExist[i][j])
                 {
@@ -1876,7 +1876,9 @@ public class MainMap : MonoBehaviour
     /// </summary>
     IEnumerator DeleteItem(int x1, int y1, int x2, int y2)
     {
-
+        // The matched tiles are kept, since the shift after an earlier match may move others into
+        // their cells before they go.
+        GameObject itemOne = itemMap[x1][y1], itemTwo = itemMap[x2][y2];
         yield return new WaitForSeconds(0.3f);
         DrawLine tmpDrawLine = FindObjectOfType<DrawLine>();
         for (int i = 0; i < tmpDrawLine.currLines; i++)
@@ -1885,8 +1887,8 @@ public class MainMap : MonoBehaviour
         }
         tmpDrawLine.currLines = 0;
         //destroy
-        Destroy(itemMap[x1][y1]);
-        Destroy(itemMap[x2][y2]);
+        Destroy(itemOne);
+        Destroy(itemTwo);
 
 
         // Each matched pair adds 20 points to the stored running score.

@@ -13,9 +13,9 @@ public class MoreAppController : MonoBehaviour {
 		AdsControllerNew.IsBannerHideWhenShow=true;
 	}
 	public void LoadApp (string image,string nameApp,string description,string linkApp,string appId) {
-		// This is an integer factor: 1080 px gives 1, 1280 gives 2, and widths below 640 give 0,
-		// so the scaled font sizes become 0.
-		int density=(int)(Screen.width/640);
+		// Font sizes scale with the screen width over 640 px: 1280 px doubles them, 480 px gives
+		// three quarters.
+		float density=Screen.width/640f;
 		GameObject appEntry=(GameObject)Instantiate (AppEntryPanel);
 		appEntry.transform.parent=AppScrollList.transform;
 		appEntry.GetComponent <DetailAppController>().SetLink(linkApp);
@@ -30,9 +30,9 @@ public class MoreAppController : MonoBehaviour {
 		Text name=nnameApp.GetComponent <Text>();
 		Text description1 = descriptionApp.GetComponent <Text>();
 		name.text = nameApp;
-		name.fontSize = name.fontSize * density;
+		name.fontSize = (int)(name.fontSize * density);
 		description1.text = description;
-		description1.fontSize = description1.fontSize * density;
+		description1.fontSize = (int)(description1.fontSize * density);
 		StartCoroutine (LoadUrlAsync (image,imagesApp));
 	}
 	IEnumerator LoadUrlAsync(string url,Image image)
@@ -40,7 +40,12 @@ public class MoreAppController : MonoBehaviour {
 		
         WWW www = new WWW(url);
         yield return www;
-		image.sprite= Sprite.Create (www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f,0.5f));
+		// A failed download leaves the entry's own image.
+		if (www.error == null) {
+			Texture2D texture = www.texture;
+			image.sprite= Sprite.Create (texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f,0.5f));
+		}
+		www.Dispose ();
 	
 						Debug.Log ("LoadUrlAsynce!");
     }

@@ -168,6 +168,10 @@ public class ShowInterestController : MonoBehaviour {
     {
 		WWW www = new WWW(url);
 			yield return www;
+		// A failed download shows and caches nothing; the next resume asks again.
+		if (www.error != null) {
+			yield break;
+		}
 		textu = www.texture;
 		SaveImageInDevice (textu, fileImage, type);
 		

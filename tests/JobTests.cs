@@ -144,6 +144,13 @@ public class JobTests : GameTest
 		Assert.True(segmentStarts.Zip(segmentStarts.Skip(1), (a, b) => a < b).All(x => x));
 		double[] gaps = warnings.Zip(warnings.Skip(1), (a, b) => b - a).ToArray();
 		Assert.True(gaps.Length > 3 && gaps.Last() < gaps.First());
+
+		PlayerPrefs.SetInt("timeup", 3);
+		SaveGame(0, 5, 0.3f, new[] { 5, 4, 1 }, new[] { 6, 4, 1 });
+		Start();
+		int before = Count(Out, "sound: WarningSound");
+		Run("wait 3");
+		Assert.True(Count(Out, "sound: WarningSound") > before + 2);
 	}
 
 	[Fact]
@@ -303,6 +310,11 @@ public class JobTests : GameTest
 		Run("tap Back", "wait 0.1");
 		Assert.Equal("StartGame", Engine.scene);
 
+		Environment.SetEnvironmentVariable("SCREEN_WIDTH", "480");
+		Application.LoadLevel("MoreApps");
+		Run("wait 0.1");
+		Assert.Equal(15, Engine.Objects().First(o => o.name == "AppEntry(Clone)").transform.Find("Name").GetComponent<Text>().fontSize);
+		Environment.SetEnvironmentVariable("SCREEN_WIDTH", null);
 		File.Delete(Path.Combine(data, "moreapps.txt"));
 		Application.LoadLevel("GameOver");
 		Run("wait 1.6", "tap MoreApps", "wait 0.1");
@@ -315,11 +327,14 @@ public class JobTests : GameTest
 	[Fact]
 	public void ThePromotionShowsOnResumeFromTheWebThenFromTheCache()
 	{
-		string image = Web("ralnofen.com/notifications/adv/public/upload/images/promo/a.png");
 		string promotion = Path.Combine(data, "promotion.txt");
 		File.WriteAllText(promotion, "https://store/promoInterestitial:http://ralnofen.com/notifications/adv/public/upload/images/promo/a.pngNotificationID7");
 		Start();
 		Run("wait 1.5", "resume", "wait 0.1");
+		Assert.Null(Find("Promotion"));
+		Assert.DoesNotContain("banner hidden", Out);
+		string image = Web("ralnofen.com/notifications/adv/public/upload/images/promo/a.png");
+		Run("resume", "wait 0.1");
 		Assert.Equal(80, Find("Promotion").GetComponent<Image>().sprite.texture.width);
 		Assert.True(File.Exists(Path.Combine(data, "promo_a.png")));
 		Assert.False(AdsControllerNew.IsButtonClick);

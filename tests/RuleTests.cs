@@ -54,12 +54,17 @@ public class RuleTests : GameTest
 	public void EachLevelShiftsTheTilesLeftAsItsModeSays(int level)
 	{
 		int[][] board = Enumerable.Range(0, 128).Select(i => new[] { i / 8 + 1, i % 8 + 1, 2 + i % 27 }).ToArray();
-		board[3 * 8 + 2][2] = board[4 * 8 + 2][2] = 1;
+		board[3 * 8 + 2][2] = board[4 * 8 + 2][2] = board[8 * 8 + 3][2] = board[9 * 8 + 3][2] = 1;
 		Resume(level, board);
-		Tap(Map.itemMap[4][3]);
-		Tap(Map.itemMap[5][3]);
+		GameObject[] matched = { Map.itemMap[4][3], Map.itemMap[5][3], Map.itemMap[9][4], Map.itemMap[10][4] };
+		Tap(matched[0]);
+		Tap(matched[1]);
+		Run("wait 0.1");
+		Tap(matched[2]);
+		Tap(matched[3]);
 		Run("wait 0.5");
-		Assert.Equal(126, Tiles().Count);
+		Assert.Equal(124, Tiles().Count);
+		Assert.All(matched, t => Assert.True(t == null));
 		Func<int, int, bool> at = (x, y) => Map.itemMap[x][y] != null;
 		Func<int, int, int, bool> column = (x, from, to) => Packed(y => at(x, y), from, to);
 		Func<int, int, int, bool> row = (y, from, to) => Packed(x => at(x, y), from, to);

@@ -93,7 +93,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A download: file:// reads the file, http(s)://host/path reads WWW_ROOT/host/path.</summary>
-	public sealed class WWW
+	public sealed class WWW : IDisposable
 	{
 		public readonly byte[] bytes;
 		public readonly string error;
@@ -123,9 +123,12 @@ namespace UnityEngine
 				catch (Exception) { return decoded = new Texture2D(8, 8); }
 			}
 		}
+
+		/// <summary>Nothing native to release here.</summary>
+		public void Dispose() { }
 	}
 
-	public sealed class AndroidJavaClass
+	public sealed class AndroidJavaClass : IDisposable
 	{
 		readonly Type type;
 
@@ -139,6 +142,9 @@ namespace UnityEngine
 			MethodInfo method = type.GetMethod(methodName, BindingFlags.Public | BindingFlags.Static);
 			return (T)method.Invoke(null, args);
 		}
+
+		/// <summary>No Java reference to release here.</summary>
+		public void Dispose() { }
 	}
 
 	public sealed class Material : Object { }
