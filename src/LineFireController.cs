@@ -25,7 +25,7 @@ public class LineFireController : MonoBehaviour
 	{
 		// Ratio of the screen's aspect to 16:9, used to scale horizontal fire offsets. Example: a
 		// 1920x1080 screen gives 1.0, and a 2160x1080 screen gives about 1.125.
-		scalex = (((float)Screen.width * 1.0f) / (float)Screen.height) / (16f / 9f);
+		scalex = Screen.width * 1.0f / Screen.height / (16f / 9f);
 		scaleLineFire = new float[6];
 		lineFire = new Transform[6];
 		for (int i = 0; i < 6; i++) {

@@ -153,7 +153,7 @@ public class MainMap : MonoBehaviour
         // Each type normally gets 4 tiles, and in the first group of levels (level / 9 == 0) eight
         // types get 6 tiles instead, hence the size / 2 correction. Example: COL = 14, ROW = 8
         // gives 112 / 4 - 4 = 24 types, and 16 * 4 + 8 * 6 = 112 tiles, filling the board exactly.
-        typeItemCount = COL * ROW / 4 - (int)size / 2;
+        typeItemCount = COL * ROW / 4 - size / 2;
         typeItem = new int[typeItemCount];
         managerItem = new GameObject[typeItemCount][];
 
@@ -387,7 +387,7 @@ public class MainMap : MonoBehaviour
 
             for (int i = 0; i < count; i++)
             {
-                int x = (int)i / ROW + 1, y = i % ROW + 1;
+                int x = i / ROW + 1, y = i % ROW + 1;
                 if (arr[i].CompareTo("-1") == 0)
                 {
                     Destroy(itemMap[x][y]);
@@ -425,7 +425,7 @@ public class MainMap : MonoBehaviour
                 {
                     rd1 = (rd1 + 1) % count;
                 }
-                int x = (int)rd1 / ROW + 1, y = rd1 % ROW + 1;
+                int x = rd1 / ROW + 1, y = rd1 % ROW + 1;
                 checkExist[x][y] = true;
                 int rd = Random.Range(0, typeItemCount);
 
@@ -450,7 +450,7 @@ public class MainMap : MonoBehaviour
             {
                 // After the fill every budget is 0, and this loop restores typeItem to the real
                 // number of tiles of each type.
-                typeItem[itemMap[(int)i / ROW + 1][i % ROW + 1].GetComponent<ItemController>().indexItem - 1]++;
+                typeItem[itemMap[i / ROW + 1][i % ROW + 1].GetComponent<ItemController>().indexItem - 1]++;
             }
 
             // A freshly generated board is checked, and reshuffled if needed, before it is saved.
@@ -1289,7 +1289,7 @@ public class MainMap : MonoBehaviour
             {
                 // The index is advanced past empty cells before the duplicate test; on a duplicate
                 // it steps once and retests both conditions.
-                while (itemMap[(int)rd / ROW + 1][rd % ROW + 1] == null)
+                while (itemMap[rd / ROW + 1][rd % ROW + 1] == null)
                 {
                     rd = (rd + 1) % (COL * ROW);
                 }
@@ -1323,20 +1323,20 @@ public class MainMap : MonoBehaviour
             // identical types, so the shuffle actually changes which tiles face each other.
             if (dem == 4)
             {
-                if (itemMap[(int)temp[i] / ROW + 1][temp[i] % ROW + 1].GetComponent<ItemController>().indexItem
-                == itemMap[(int)temp[i + 1] / ROW + 1][temp[i + 1] % ROW + 1].GetComponent<ItemController>().indexItem)
+                if (itemMap[temp[i] / ROW + 1][temp[i] % ROW + 1].GetComponent<ItemController>().indexItem
+                == itemMap[temp[i + 1] / ROW + 1][temp[i + 1] % ROW + 1].GetComponent<ItemController>().indexItem)
                 {
-                    swapItem(itemMap[(int)temp[i] / ROW + 1][temp[i] % ROW + 1], itemMap[(int)temp[i + 2] / ROW + 1][temp[i + 2] % ROW + 1]);
+                    swapItem(itemMap[temp[i] / ROW + 1][temp[i] % ROW + 1], itemMap[temp[i + 2] / ROW + 1][temp[i + 2] % ROW + 1]);
                     break;
                 }
                 else
                 {
-                    swapItem(itemMap[(int)temp[i] / ROW + 1][temp[i] % ROW + 1], itemMap[(int)temp[i + 1] / ROW + 1][temp[i + 1] % ROW + 1]);
+                    swapItem(itemMap[temp[i] / ROW + 1][temp[i] % ROW + 1], itemMap[temp[i + 1] / ROW + 1][temp[i + 1] % ROW + 1]);
                     break;
                 }
             }
             else {
-                swapItem(itemMap[(int)temp[i] / ROW + 1][temp[i] % ROW + 1], itemMap[(int)temp[i + 1] / ROW + 1][temp[i + 1] % ROW + 1]);
+                swapItem(itemMap[temp[i] / ROW + 1][temp[i] % ROW + 1], itemMap[temp[i + 1] / ROW + 1][temp[i + 1] % ROW + 1]);
             }
         }
         yield return 0.01;
@@ -1404,7 +1404,7 @@ public class MainMap : MonoBehaviour
         }
 
         int[] rand = new int[size];
-        typeItemCount = COL * ROW / 4 - (int)size / 2;
+        typeItemCount = COL * ROW / 4 - size / 2;
         typeItem = new int[typeItemCount];
         managerItem = new GameObject[typeItemCount][];
 
@@ -1690,7 +1690,7 @@ public class MainMap : MonoBehaviour
     /// </summary>
     public void ModeLevel6()
     {
-        int centerLine = (int)ROW / 2;
+        int centerLine = ROW / 2;
         for (int i = centerLine; i > 0; i--)
         {
             for (int j = 1; j <= COL; j++)
@@ -1779,7 +1779,7 @@ public class MainMap : MonoBehaviour
     /// </summary>
     public void ModeLevel8()
     {
-        int centerLine = (int)COL / 2 + COL % 2;
+        int centerLine = COL / 2 + COL % 2;
         int maxLight = COL / 2 + 1;
         for (int i = centerLine; i > 0; i--)
         {
