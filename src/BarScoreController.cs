@@ -104,14 +104,11 @@ public class BarScoreController : MonoBehaviour {
 		}
 		// This always runs, so the exact score ends up shown even when the count-up step skips
 		// past it or animation is off.
-		int s = score1;
-
-
-		int f = s % 10;
-		int g = s / 10 % 10;
-		int h = s / 100 % 10;
-		int i1 = s / 1000 % 10;
-		int j = s / 10000;
+		int f = score1 % 10;
+		int g = score1 / 10 % 10;
+		int h = score1 / 100 % 10;
+		int i1 = score1 / 1000 % 10;
+		int j = score1 / 10000;
 
 		string u = "Images/BAR_SCORE/";
 		

@@ -7,7 +7,6 @@ public class FixFontSize : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Font size is designed for a 1136-pixel-wide screen: 40 at 568 px wide gives 20.
-		int a = (int)(fontSize*Screen.width*1.0f/1136);
-		text.resizeTextMaxSize = a;
+		text.resizeTextMaxSize = (int)(fontSize*Screen.width*1.0f/1136);
 	}
 }

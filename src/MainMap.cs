@@ -1644,9 +1644,7 @@ public class MainMap : MonoBehaviour
     /// </summary>
     public int ModeLevel5()
     {
-        int centerLine = ROW / 2;
-        int tmp = ROW % 2;
-        centerLine += tmp;
+        int centerLine = ROW / 2 + ROW % 2;
         for (int i = ROW; i >= centerLine + 1; i--)
         {
             for (int j = 1; j <= COL; j++)

@@ -11,11 +11,8 @@ public class PluginIOS : MonoBehaviour {
     }
     static string GetListMoreApp()
     {
-        string result = string.Empty;
-
         Debug.Log("Get List More App");
-        result = GetList();
-        return result;
+        return GetList();
     }
     void Start () {
 		GetListMoreApps ();

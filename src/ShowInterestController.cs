@@ -52,10 +52,7 @@ public class ShowInterestController : MonoBehaviour {
 
     static string GetInterestitialCan()
     {
-        string result=string.Empty;
-
-        result = GetInterstitial();
-        return result;
+        return GetInterstitial();
     }
 	static void JustShowBanner(string sNotiID){
 	}
@@ -87,12 +84,10 @@ public class ShowInterestController : MonoBehaviour {
 						string[] substring2 = bandroidUrl.Split (new String[] {
 					"http://ralnofen.com/notifications/adv/public/upload/images/"
 				}, StringSplitOptions.None);
-						string result1 = substring2 [1];
-						result1 = result1.Replace ("/", "_");
-						string[] substring3 = result1.Split (new String[] {
+						string fileImage = substring2 [1].Replace ("/", "_");
+						string[] substring3 = fileImage.Split (new String[] {
 					".png"
 				}, StringSplitOptions.None);
-						string fileImage = result1;
 						Debug.Log ("Show Interstitial:" + fileImage);
 						int type = 0;
 						// Type is 1 only when ".png" occurs exactly once in the name; otherwise it
