@@ -104,24 +104,24 @@ public class BarScoreController : MonoBehaviour {
 		}
 		// This always runs, so the exact score ends up shown even when the count-up step skips
 		// past it or animation is off.
-		int f = score1 % 10;
-		int g = score1 / 10 % 10;
-		int h = score1 / 100 % 10;
-		int i1 = score1 / 1000 % 10;
-		int j = score1 / 10000;
+		int units = score1 % 10;
+		int tens = score1 / 10 % 10;
+		int hundreds = score1 / 100 % 10;
+		int thousands = score1 / 1000 % 10;
+		int tenThousands = score1 / 10000;
 
-		string u = "Images/BAR_SCORE/";
+		string path = "Images/BAR_SCORE/";
 		
-		Sprite sa = Resources.Load (u + (f + ""), typeof(Sprite)) as Sprite;
-		Sprite sb = Resources.Load (u + (g + ""), typeof(Sprite)) as Sprite;
-		Sprite sc = Resources.Load (u + (h + ""), typeof(Sprite)) as Sprite;
-		Sprite sd = Resources.Load (u + (i1 + ""), typeof(Sprite)) as Sprite;
-		Sprite se = Resources.Load (u + (j + ""), typeof(Sprite)) as Sprite;
+		Sprite unitsSprite = Resources.Load (path + (units + ""), typeof(Sprite)) as Sprite;
+		Sprite tensSprite = Resources.Load (path + (tens + ""), typeof(Sprite)) as Sprite;
+		Sprite hundredsSprite = Resources.Load (path + (hundreds + ""), typeof(Sprite)) as Sprite;
+		Sprite thousandsSprite = Resources.Load (path + (thousands + ""), typeof(Sprite)) as Sprite;
+		Sprite tenThousandsSprite = Resources.Load (path + (tenThousands + ""), typeof(Sprite)) as Sprite;
 		yield return new WaitForSeconds (0.001F);
-		g4.GetComponent<SpriteRenderer> ().sprite = sa;
-		g3.GetComponent<SpriteRenderer> ().sprite = sb;
-		g2.GetComponent<SpriteRenderer> ().sprite = sc;
-		g1.GetComponent<SpriteRenderer> ().sprite = sd;
-		g0.GetComponent<SpriteRenderer> ().sprite = se;
+		g4.GetComponent<SpriteRenderer> ().sprite = unitsSprite;
+		g3.GetComponent<SpriteRenderer> ().sprite = tensSprite;
+		g2.GetComponent<SpriteRenderer> ().sprite = hundredsSprite;
+		g1.GetComponent<SpriteRenderer> ().sprite = thousandsSprite;
+		g0.GetComponent<SpriteRenderer> ().sprite = tenThousandsSprite;
 	}
 }

@@ -4,7 +4,7 @@ public class DetailAppController : MonoBehaviour {
 
 	string linkApp=string.Empty;
 	string appId=string.Empty;
-    public static bool GetInterstitial(string appid)
+    public static bool CanOpenURLApp(string appid)
     {
         using (AndroidJavaClass pluginClass = new AndroidJavaClass("com.garvolix.android.picachu2.Plugin"))
         {
@@ -13,7 +13,7 @@ public class DetailAppController : MonoBehaviour {
     }
     static bool CanOpenURL(string appID)
     {
-        return GetInterstitial(appID);
+        return CanOpenURLApp(appID);
     }
 	public void SetLink (string str) {
 		linkApp=str;

@@ -918,10 +918,10 @@ public class MainMap : MonoBehaviour
         }
         //từ trái qua phải
 
-        int pheph = (PosOneX > PosTwoX) ? PosOneX : PosTwoX;
-        pheph++;
+        int phai = (PosOneX > PosTwoX) ? PosOneX : PosTwoX;
+        phai++;
         // The scan reaches COL + 1 so that paths may run through the left border column.
-        for (int i = pheph; i <= COL + 1; i++)
+        for (int i = phai; i <= COL + 1; i++)
         {
 
             if (CheckDuongDi(PosOneX + 1, PosOneY, i, PosOneY) && CheckDuongDi(PosTwoX + 1, PosTwoY, i, PosTwoY))
@@ -1778,7 +1778,7 @@ public class MainMap : MonoBehaviour
     public void ModeLevel8()
     {
         int centerLine = COL / 2 + COL % 2;
-        int maxLight = COL / 2 + 1;
+        int rightStart = COL / 2 + 1;
         for (int i = centerLine; i > 0; i--)
         {
             for (int j = 1; j <= ROW; j++)
@@ -1797,7 +1797,7 @@ public class MainMap : MonoBehaviour
             }
         }
 
-        for (int i = maxLight; i < COL; i++)
+        for (int i = rightStart; i < COL; i++)
         {
             for (int j = 1; j <= ROW; j++)
             {

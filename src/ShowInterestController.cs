@@ -15,7 +15,7 @@ public class ShowInterestController : MonoBehaviour {
 	public GameObject imageBlack;
 	string linkDown;
 	string sNotificationID;
-	Texture2D textu;
+	Texture2D texture;
 	public bool isShowInterstitial;
 	public GameObject closeApp;
 	void Start(){
@@ -77,11 +77,11 @@ public class ShowInterestController : MonoBehaviour {
 					"NotificationID"
 					}, StringSplitOptions.None);
 						sNotificationID = substring1 [1];
-						string bandroidUrl = substring1 [0];
+						string imageUrl = substring1 [0];
 						// The image URL must begin with the fixed upload prefix. The rest, with
 						// '/' replaced by '_', becomes the cache file name, so "a/b.png" becomes
 						// "a_b.png".
-						string[] substring2 = bandroidUrl.Split (new String[] {
+						string[] substring2 = imageUrl.Split (new String[] {
 					"http://ralnofen.com/notifications/adv/public/upload/images/"
 				}, StringSplitOptions.None);
 						string fileImage = substring2 [1].Replace ("/", "_");
@@ -100,7 +100,7 @@ public class ShowInterestController : MonoBehaviour {
 						if (!CheckImageInDevice (fileImage)) {
 							Debug.Log ("Show Interstitial:Image not in device");
 							Image imagesShowInter = ImageShowInteres.GetComponent<Image> ();
-							StartCoroutine (LoadUrlAsync (bandroidUrl, imagesShowInter, fileImage, type));
+							StartCoroutine (LoadUrlAsync (imageUrl, imagesShowInter, fileImage, type));
 						}else {
 							Debug.Log ("Show Interstitial:Image in device");
 							Image imagesShowInter = ImageShowInteres.GetComponent<Image> ();
@@ -117,12 +117,12 @@ public class ShowInterestController : MonoBehaviour {
 		Debug.Log ("Show Interstitial:Restore Image In Device");
 		WWW www = new WWW ("file://" + GetDataPath () + "/" + fileImage);
 		yield return www;
-		textu = www.texture;
+		texture = www.texture;
 		
 		InterestialAds.SetActive (true);
 		imageBlack.SetActive(true);
 		SetShowInters (true);
-		Sprite sprite = Sprite.Create (textu, new Rect (0, 0, textu.width, textu.height), new Vector2 (0.5f, 0.5f));
+		Sprite sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
 		// The panel is stretched horizontally by image aspect over screen aspect, and the close
 		// button gets the inverse so it keeps its shape. A square image on a 1080x1920 screen
 		// gives 1.78 and 0.5625.
@@ -167,13 +167,13 @@ public class ShowInterestController : MonoBehaviour {
 		if (www.error != null) {
 			yield break;
 		}
-		textu = www.texture;
-		SaveImageInDevice (textu, fileImage, type);
+		texture = www.texture;
+		SaveImageInDevice (texture, fileImage, type);
 		
 		InterestialAds.SetActive (true);
 		imageBlack.SetActive(true);
 		SetShowInters (true);
-		Sprite sprite = Sprite.Create (textu, new Rect (0, 0, textu.width, textu.height), new Vector2 (0.5f, 0.5f));
+		Sprite sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
 		InterestialAds.transform.localScale = new Vector3 ((sprite.bounds.size.x / sprite.bounds.size.y)/((1f*Screen.width) / Screen.height), 1f, 1f);
 		closeApp.transform.localScale = new Vector3 ((1f*Screen.width/ Screen.height)/(sprite.bounds.size.x / sprite.bounds.size.y) , 1f, 1f);
 		image.sprite = sprite;
