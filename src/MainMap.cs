@@ -1638,8 +1638,8 @@ public class MainMap : MonoBehaviour
 
 
     /// <summary>
-    /// Level mode 5: rows above the centre line are compacted towards row ROW and the rest towards
-    /// row 1, so the halves split apart. Example: ROW = 8 gives centreLine 4, so rows 5-8 and rows
+    /// Level mode 5: rows below the centre line are compacted towards row ROW and the rest towards
+    /// row 1, so the halves split apart. Example: ROW = 8 gives centerLine 4, so rows 5-8 and rows
     /// 1-4 are handled separately.
     /// </summary>
     public int ModeLevel5()
@@ -1683,8 +1683,8 @@ public class MainMap : MonoBehaviour
     }
 
     /// <summary>
-    /// Level mode 6: the halves are compacted towards the outer edges, rows 1..ROW/2 towards row
-    /// ... and the lower half towards row ROW inverse; tiles never cross the centre line.
+    /// Level mode 6: rows 1..ROW/2 are compacted towards row ROW/2 and the rest towards row
+    /// ROW/2 + 1, so the halves close in on the centre line; tiles never cross it.
     /// </summary>
     public void ModeLevel6()
     {
